@@ -135,8 +135,8 @@ namespace DataParse
                             if (categoryint >-1)
                             {
                                 obj.sourceSections.Add(categorykey, objsection);
-                                objsection = new System.Collections.Generic.List<string>();
                             }
+                            objsection = new System.Collections.Generic.List<string>();
                          
                             separatorIndex = line.IndexOf(separator);
                             if (separator != null)

@@ -97,11 +97,8 @@ namespace GMLScriptExploder
                             btnExport.Enabled = false;
                         }
 
-                        if ((ScriptReader.ErrorMessage ?? "") != "")
-                        {                            
-                            CDP.setLastDirectory(Path.GetDirectoryName(ScriptReader.fileSource));
-                            CDP.writeConfigFile();
-                        }
+                        CDP.setLastDirectory(Path.GetDirectoryName(ScriptReader.fileSource));
+                        CDP.writeConfigFile();
                     }
                 }
                 catch (Exception ex)
