@@ -81,8 +81,8 @@ namespace DataParse
 
         /// <summary>
         /// A stream argument wins over a file path; with neither given and no PathSource already
-        /// set, only ErrorMessage is set and SourceDataString and SourceDataType keep their old
-        /// values.
+        /// set, or a file that can't be read, only ErrorMessage is set and SourceDataString and
+        /// SourceDataType keep their old values.
         /// </summary>
         public void parseSource(string FilePath=null, Stream DataStream = null, SourceType DataSourceType = SourceType.None)
         {
@@ -107,7 +107,15 @@ namespace DataParse
             }
             else if (this.PathSource != null)
             {
-                this.SourceDataString = File.ReadAllText(this.PathSource);
+                try
+                {
+                    this.SourceDataString = File.ReadAllText(this.PathSource);
+                }
+                catch (Exception e)
+                {
+                    ErrorMessage = "Unexpected error: " + e.Message;
+                    return;
+                }
             }
             else
             {
@@ -151,7 +159,7 @@ namespace DataParse
             {
                 if (Path.HasExtension(SourceLocation)) // will detect accurately between folder and file
                 {
-                    if (Directory.Exists(Path.GetDirectoryName(SourceLocation)))
+                    if (Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(SourceLocation))))
                     {
                         if (File.Exists(SourceLocation))
                         {

@@ -37,8 +37,9 @@ namespace DataParse
         public static T ParseXML<T>(this DataParser @this) where T : class
         {
             // ConformanceLevel.Document requires a single root element. The text is trimmed
-            // because whitespace before an XML declaration makes it invalid.
-            var reader = System.Xml.XmlReader.Create(ToStream(@this.SourceDataString.Trim()), new System.Xml.XmlReaderSettings() { ConformanceLevel = System.Xml.ConformanceLevel.Document });
+            // because whitespace before an XML declaration makes it invalid. Reading the string
+            // itself, not bytes, lets a declaration name any encoding, e.g. utf-16.
+            var reader = System.Xml.XmlReader.Create(new StringReader(@this.SourceDataString.Trim()), new System.Xml.XmlReaderSettings() { ConformanceLevel = System.Xml.ConformanceLevel.Document });
 
             // The "as T" cast returns null instead of throwing when the result is not a T.
             return new XmlSerializer(typeof(T)).Deserialize(reader) as T;

@@ -152,8 +152,9 @@ namespace DataParse
                         { objsection.Add(line); }
                     }
                 // The last section is always added, even when it is empty. With no separator all
-                // lines go under key -1.
-                if (separator!=null)
+                // lines go under key -1. A bare last marker line gets the integer count, as
+                // earlier bare markers do.
+                if (separator!=null && categorystring != "")
                     categorykey = categorystring;
                 else
                     categorykey = categoryint;

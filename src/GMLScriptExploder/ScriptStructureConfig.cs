@@ -65,7 +65,7 @@ namespace GMLScriptExploder
     [XmlRootAttribute(Namespace = "", IsNullable = false)]
     public class folderStructure : IDataModel
     {
-        private List<folder> folderField;
+        private List<folder> folderField = new List<folder>();
 
         public List<folder> folders
         {
@@ -90,7 +90,7 @@ namespace GMLScriptExploder
 
         private List<string> fileField;
 
-        private List<folder> folderField;
+        private List<folder> folderField = new List<folder>();
 
         private string folderNameField;
 

@@ -83,8 +83,8 @@ namespace GMLScriptExploder
         }
 
         /// <summary>
-        /// Returns false when there is no layout or no scripts. Scripts absent from the layout fall
-        /// back to their bare file name and land directly in the export's folder.
+        /// Returns false when there is no readable layout or no scripts. Scripts absent from the
+        /// layout fall back to their bare file name and land directly in the export's folder.
         /// </summary>
         public bool matchScriptsToConfig()
         {
@@ -100,6 +100,11 @@ namespace GMLScriptExploder
                     FolderStructureDataParser fsdP = new FolderStructureDataParser(ScriptStructureFile, ScriptStructureFile);
 
                     folderStructure scriptStructure = fsdP.getModel();
+                    if (scriptStructure == null)
+                    {
+                        ErrorMessage = fsdP.ErrorMessage ?? "ScriptConfig file is empty";
+                        return false;
+                    }
 
                     string scriptPath;
                     foreach (ScriptModel SM in ScriptList)

@@ -92,6 +92,10 @@ namespace GMLScriptExploder.Tests
 
             Assert.Equal(new[] { "#define scr_a", "a1" }, File.ReadAllLines(Path.Combine(folder, "game", "sub", "scr_a.gml")));
             Assert.Equal(new[] { "#define scr_b", "b1", "b2" }, File.ReadAllLines(Path.Combine(folder, "scr_b.gml")));
+
+            File.WriteAllText(gml + ".xml", "<folderStructure><folders>");
+            Assert.False(reader.matchScriptsToConfig());
+            Assert.StartsWith("Parsing error: ", reader.ErrorMessage);
         }
 
         [Fact]
@@ -112,6 +116,7 @@ namespace GMLScriptExploder.Tests
                 Assert.True(File.Exists(Path.Combine(folder, "GMLSEConfig.xml")));
                 Assert.NotNull(second.IXMLDM);
                 Assert.Equal(Path.Combine(folder, "exports"), second.lastDirectory);
+                Assert.True(second.validSourcePath("GMLSEConfig.xml"));
             }
             finally
             {

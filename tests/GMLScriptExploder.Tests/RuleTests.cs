@@ -1,6 +1,7 @@
 using DataParse;
 using System.Collections.Generic;
 using System.IO;
+using System.Xml.Serialization;
 using Xunit;
 
 namespace GMLScriptExploder.Tests
@@ -19,7 +20,7 @@ namespace GMLScriptExploder.Tests
         }
 
         [Fact]
-        public void ParseSourceDetectsFormatOrReportsNoSource()
+        public void ParseSourceDetectsFormatOrReportsMissingSource()
         {
             Assert.Equal(DataParser.SourceType.JSON, Detect(" {\"a\":1} "));
             Assert.Equal(DataParser.SourceType.XML, Detect("<a/>"));
@@ -30,6 +31,8 @@ namespace GMLScriptExploder.Tests
             FolderStructureDataParser noSource = new FolderStructureDataParser("unused.xml");
             noSource.parseSource();
             Assert.Equal("No source provided", noSource.ErrorMessage);
+            noSource.parseSource(Path.Combine(JobTests.NewFolder(), "missing.xml"));
+            Assert.StartsWith("Unexpected error: ", noSource.ErrorMessage);
         }
 
         [Fact]
@@ -48,6 +51,9 @@ namespace GMLScriptExploder.Tests
 
             parser.SourceDataString = "\r\n<configStructure><LastDirectory>xml</LastDirectory></configStructure>";
             Assert.Equal("xml", parser.ParseXML<configStructure>().LastDirectory);
+
+            parser.SourceDataString = parser.serializeXMLToString(new XmlSerializer(typeof(configStructure)), new configStructure { LastDirectory = "utf-16" });
+            Assert.Equal("utf-16", parser.ParseXML<configStructure>().LastDirectory);
 
             parser.SourceDataString = "{\"LastDirectory\":\"json\"}";
             Assert.Equal("json", parser.ParseJSON<configStructure>().LastDirectory);
