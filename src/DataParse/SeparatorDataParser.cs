@@ -63,7 +63,7 @@ namespace DataParse
                 }
                 catch (Exception e)
                 {
-                    this.ErrorMessage = "Parsing error: " + e.Message; ;
+                    this.ErrorMessage = "Parsing error: " + e.Message;
                 }
             }
             return null;

@@ -58,7 +58,6 @@ namespace GMLScriptExploder
             }
             SeparatorDataParser sDP = new SeparatorDataParser("#define ", fileSource, inputStream);
 
-            SSM = new SeparatorStructureModel();
             SSM = (SeparatorStructureModel)sDP.getObject();
 
             ScriptModel SM;
@@ -232,7 +231,6 @@ namespace GMLScriptExploder
 
             string filePath;
 
-            bool writeSuccessful = true;
             try
             {
                 // GetFullPath resolves ".." before the containment check, so a layout entry like
@@ -266,7 +264,7 @@ namespace GMLScriptExploder
                 ErrorMessage = ex.Message;
                 return false;
             }
-            return writeSuccessful;
+            return true;
 
         }
 
