@@ -34,7 +34,7 @@ namespace DataParse
         public SourceType SourceDataType { get; set; }
 
         /// <value>
-        /// The SourceData is divided by a delimiter for duckture parsing
+        /// The SourceData is divided by a delimiter for structured parsing
         /// </value>
         public String Delimiter { get; set; }
 
@@ -239,9 +239,9 @@ namespace DataParse
                 {
                     // Flush is needed before copying, or text still in the writer's buffer would
                     // be missing from the file.
-                    StreamWriter z = new StreamWriter(mem);
-                    serializerOfClass.Serialize(z, classInstance);
-                    z.Flush();
+                    StreamWriter writer = new StreamWriter(mem);
+                    serializerOfClass.Serialize(writer, classInstance);
+                    writer.Flush();
 
                     // FileMode.Create replaces any existing file at filePath.
                     FileStream file = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite);

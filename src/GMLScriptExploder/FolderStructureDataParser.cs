@@ -106,22 +106,22 @@ namespace GMLScriptExploder
             folderStructure xmlStruct = new folderStructure();
             xmlStruct.folders = new List<folder>();
 
-            folder yFolder = new folder();
-            yFolder.folderName = parentFolder;
-            yFolder.folders = new List<folder>();
-            yFolder.file = new List<string>();
-            xmlStruct.folders.Add(yFolder);
+            folder topFolder = new folder();
+            topFolder.folderName = parentFolder;
+            topFolder.folders = new List<folder>();
+            topFolder.file = new List<string>();
+            xmlStruct.folders.Add(topFolder);
 
             folder folderFocus = null;
 
-            folder xFolder = null;
+            folder nextFolder = null;
 
             string nextFolderName;
 
             string checkPath;
             foreach (string targetPath in relativePathFileList)
             {
-                folderFocus = yFolder;
+                folderFocus = topFolder;
                 checkPath = targetPath;
 
                 // Only Path.DirectorySeparatorChar splits segments, so on Windows a forward slash
@@ -134,18 +134,18 @@ namespace GMLScriptExploder
                         nextFolderName = checkPath.Substring(0, checkPath.IndexOf(Path.DirectorySeparatorChar));
 
                         // Folders at this level are reused on an exact, case-sensitive name match.
-                        xFolder = folderExistsInStructure(folderFocus, nextFolderName);
-                        if (xFolder == null)
+                        nextFolder = folderExistsInStructure(folderFocus, nextFolderName);
+                        if (nextFolder == null)
                         {
-                            xFolder = new folder();
-                            xFolder.folderName = nextFolderName;
-                            xFolder.folders = new List<folder>();
-                            xFolder.file = new List<string>();
+                            nextFolder = new folder();
+                            nextFolder.folderName = nextFolderName;
+                            nextFolder.folders = new List<folder>();
+                            nextFolder.file = new List<string>();
 
-                            folderFocus.folders.Add(xFolder);                            
+                            folderFocus.folders.Add(nextFolder);                            
                         }
 
-                        folderFocus = xFolder;
+                        folderFocus = nextFolder;
 
                         checkPath = checkPath.Substring(checkPath.IndexOf(Path.DirectorySeparatorChar) + 1);
                     }
@@ -191,11 +191,11 @@ namespace GMLScriptExploder
         /// </summary>
         private folder folderExistsInStructure(folder ownModel, string folderName)
         {
-            foreach(folder fF in ownModel.folders)
+            foreach(folder childFolder in ownModel.folders)
             {
-                if(fF.folderName == folderName)
+                if(childFolder.folderName == folderName)
                 {
-                    return fF;
+                    return childFolder;
                 }
             }
             return null;

@@ -98,8 +98,8 @@ namespace GMLScriptExploder
 
                     FolderStructureDataParser fsdP = new FolderStructureDataParser(ScriptStructureFile, ScriptStructureFile);
 
-                    folderStructure scriptStructure = fsdP.getModel();
-                    if (scriptStructure == null)
+                    folderStructure structure = fsdP.getModel();
+                    if (structure == null)
                     {
                         ErrorMessage = fsdP.ErrorMessage ?? "ScriptConfig file is empty";
                         return false;
@@ -108,7 +108,7 @@ namespace GMLScriptExploder
                     string scriptPath;
                     foreach (ScriptModel SM in ScriptList)
                     {
-                        scriptPath = findScriptInStructure(scriptStructure, SM.scriptFileName);
+                        scriptPath = findScriptInStructure(structure, SM.scriptFileName);
                         if (!string.IsNullOrWhiteSpace(scriptPath))
                         {
                             SM.scriptFileRelativePath = scriptPath;
